@@ -19,8 +19,8 @@ namespace MyPlayer
 {
     public class MainForm : Form
     {
-        public static string EXE_PATH = Application.ExecutablePath.Substring(0, Application.ExecutablePath.LastIndexOf("\\") + 1);
-        public static string STATE_PATH = EXE_PATH + "state\\";
+        public static string EXE_PATH = Application.ExecutablePath.Substring(0, Application.ExecutablePath.LastIndexOf(Path.DirectorySeparatorChar) + 1);
+        public static string STATE_PATH = EXE_PATH + "state" + Path.DirectorySeparatorChar;
         private string SETTINGS_FILE = STATE_PATH + "config.xml";
         private string PLAYLIST_FILE = STATE_PATH + "playlist_.m3u";
         private static string UPDATE_PATH = EXE_PATH + "update.gz";
@@ -669,7 +669,7 @@ namespace MyPlayer
                 }
                 ret = HttpUtility.UrlDecode(ret);
             }
-            ret = ret.Substring(ret.LastIndexOf(web ? "/" : "\\") + 1);
+            ret = ret.Substring(ret.LastIndexOf(web ? '/' : Path.DirectorySeparatorChar) + 1);
             int pos;
             if ((pos = ret.LastIndexOf('.')) != -1)
             {
@@ -681,7 +681,7 @@ namespace MyPlayer
         private string GetClearSongName(string song)
         {
             string ret = song;
-            ret = ret.Substring(ret.LastIndexOf(isWebSong(ret)? "/" : "\\") + 1);
+            ret = ret.Substring(ret.LastIndexOf(isWebSong(ret)? '/' : Path.DirectorySeparatorChar) + 1);
             int pos = ret.LastIndexOf(".");
             if (pos > 0)
                 ret = ret.Substring(0, pos);
@@ -1765,12 +1765,12 @@ namespace MyPlayer
         {
             if (songPath.IndexOf(':') == 1 || songPath.StartsWith("\\") || songPath.StartsWith("/") || isWebSong(songPath))
                 return songPath;
-            return plPath + "\\" + songPath;
+            return plPath + Path.DirectorySeparatorChar + songPath;
         }
 
         private string getPlaylistFile(String playlist)
         {
-            return PLAYLIST_FILE.Replace("_", playlist);
+            return PLAYLIST_FILE.Replace("_.m3u", "_" + playlist + ".m3u");
         }
 
         private void switchToPlaylist(String playlist)
@@ -1926,7 +1926,7 @@ namespace MyPlayer
                         player.Close();
                     }
                     FileInfo fi = new FileInfo(item);
-                    string newName = fi.Directory + "\\" + tbRename.Text + fi.Extension;
+                    string newName = fi.Directory + Path.DirectorySeparatorChar.ToString() + tbRename.Text + fi.Extension;
                     if (newName != item)
                     {
                         fi.MoveTo(newName);
@@ -2226,8 +2226,8 @@ namespace MyPlayer
 
         public String GetArtFile(String songFile)
         {
-            if (!settings.ArtFolder.EndsWith("\\"))
-                return settings.ArtFolder + "\\" + GetSongName(songFile) + ".jpg";
+            if (!settings.ArtFolder.EndsWith(Path.DirectorySeparatorChar.ToString()))
+                return settings.ArtFolder + Path.DirectorySeparatorChar + GetSongName(songFile) + ".jpg";
             return settings.ArtFolder + GetSongName(songFile) + ".jpg";
         }
 
@@ -2469,22 +2469,26 @@ namespace MyPlayer
 
         private void topToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            settings.ControlsPosition = 1;
             syncControlsAndMenu();
         }
 
         private void bottomToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            settings.ControlsPosition = 2;
             syncControlsAndMenu();
         }
 
         private void offToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            settings.ControlsPosition = 0;
             syncControlsAndMenu();
         }
 
         private void downloadSongPicturesToolStripMenuItem_Click(object sender, EventArgs e)
         {
             downloadSongPicturesToolStripMenuItem.Checked = settings.DownloadArt = !downloadSongPicturesToolStripMenuItem.Checked;
+            Repaint();
         }
 
         private void savePicturesInToolStripMenuItem_Click(object sender, EventArgs e)

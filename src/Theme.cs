@@ -61,7 +61,7 @@ namespace MyPlayer
         /// <summary>
         /// Theme files are looked up in this folder as the theme name plus ".xml".
         /// </summary>
-        public static string THEMES_PATH = MainForm.EXE_PATH + @"themes\";
+        public static string THEMES_PATH = MainForm.EXE_PATH + "themes" + Path.DirectorySeparatorChar;
 
         /// <summary>
         /// Alpha is masked off and the rest is written as hex without leading zeros; for example
