@@ -133,3 +133,99 @@ public class Player : IDisposable
         return path;
     }
 }
+
+/// <summary>
+/// A listener on 127.0.0.1 that answers each request (an absolute URL when used as the proxy)
+/// with what the test gives for it, null meaning 404, and keeps the URLs asked for.
+/// </summary>
+public class WebServer : IDisposable
+{
+    private System.Net.Sockets.TcpListener listener;
+    public readonly System.Collections.Generic.List<string> Requests = new System.Collections.Generic.List<string>();
+
+    public WebServer(Func<string, byte[]> answer)
+    {
+        listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+        listener.Start();
+        Thread serve = new Thread(delegate()
+        {
+            try
+            {
+                while (true)
+                {
+                    System.Net.Sockets.TcpClient client = listener.AcceptTcpClient();
+                    StreamReader r = new StreamReader(client.GetStream());
+                    string url = r.ReadLine().Split(' ')[1];
+                    while (r.ReadLine() != "") { }
+                    lock (Requests)
+                        Requests.Add(url);
+                    byte[] body = answer(url);
+                    byte[] response = body ?? Http("404 Not Found", "", new byte[0]);
+                    client.GetStream().Write(response, 0, response.Length);
+                    client.Close();
+                }
+            }
+            catch (Exception) { }
+        });
+        serve.IsBackground = true;
+        serve.Start();
+    }
+
+    public string Url { get { return "http://127.0.0.1:" + ((System.Net.IPEndPoint)listener.LocalEndpoint).Port; } }
+
+    public static byte[] Http(string status, string headers, byte[] body)
+    {
+        byte[] head = System.Text.Encoding.ASCII.GetBytes("HTTP/1.0 " + status + "\r\n" + headers + "Content-Length: " + body.Length + "\r\n\r\n");
+        byte[] all = new byte[head.Length + body.Length];
+        head.CopyTo(all, 0);
+        body.CopyTo(all, head.Length);
+        return all;
+    }
+
+    /// <summary>Sends the program's web requests here, as the http_proxy setting does.</summary>
+    public void UseAsProxy()
+    {
+        System.Net.WebRequest.DefaultWebProxy = new System.Net.WebProxy(Url);
+    }
+
+    public void Dispose()
+    {
+        System.Net.WebRequest.DefaultWebProxy = null;
+        listener.Stop();
+    }
+}
+
+/// <summary>Clicks, in each modal dialog that opens, the button named for its title, keeping the titles.</summary>
+public class DialogAnswerer : IDisposable
+{
+    private System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+    public readonly System.Collections.Generic.List<string> Seen = new System.Collections.Generic.List<string>();
+
+    public DialogAnswerer(Func<string, string> button)
+    {
+        timer.Interval = 100;
+        timer.Tick += delegate
+        {
+            foreach (Form f in Application.OpenForms)
+            {
+                if (!f.Modal)
+                    continue;
+                foreach (Control c in f.Controls)
+                {
+                    if (c is Button && c.Text.Replace("&", "") == button(f.Text))
+                    {
+                        Seen.Add(f.Text);
+                        ((Button)c).PerformClick();
+                        return;
+                    }
+                }
+            }
+        };
+        timer.Start();
+    }
+
+    public void Dispose()
+    {
+        timer.Stop();
+    }
+}
