@@ -17,12 +17,6 @@ namespace MyPlayer
         private int maxValue;
         private int value;
 
-        public MyTrackBar()
-            : base()
-        {
-            this.DoubleBuffered = true;
-        }
-
         public int MaxValue
         {
             get { return maxValue; }
@@ -44,12 +38,6 @@ namespace MyPlayer
                 this.value = Math.Max(0, Math.Min(value, maxValue));
                 this.Invalidate();
             }
-        }
-
-        protected override void OnForeColorChanged(EventArgs e)
-        {
-            base.OnForeColorChanged(e);
-            this.Invalidate();
         }
 
         private Rectangle barRectangle()

@@ -5,19 +5,10 @@ using Xunit;
 
 public class EditTests
 {
-    private static Player playerWith(params string[] names)
-    {
-        Player p = new Player();
-        foreach (string name in names)
-            p.Form.ProcessParameters(null, new string[] { p.Wav(name + ".wav", 20) });
-        p.Select(0);
-        return p;
-    }
-
     [Fact]
     public void DeleteRemovesTheSelectionFromListAndQueue()
     {
-        using (Player p = playerWith("a", "b", "c"))
+        using (Player p = Player.WithSongs(20, "a", "b", "c"))
         {
             string[] s = p.Items(p.List);
             p.Select(1);
@@ -32,7 +23,7 @@ public class EditTests
     [Fact]
     public void AltUpAndDownMoveTheSelectedItems()
     {
-        using (Player p = playerWith("a", "b", "c"))
+        using (Player p = Player.WithSongs(20, "a", "b", "c"))
         {
             string[] s = p.Items(p.List);
             p.Select(2);
@@ -50,7 +41,7 @@ public class EditTests
     [Fact]
     public void CtrlASelectsAllAndCtrlCCopiesTheirLocations()
     {
-        using (Player p = playerWith("a", "b"))
+        using (Player p = Player.WithSongs(20, "a", "b"))
         {
             p.Key(Keys.Control | Keys.A);
             Assert.Equal(2, p.List.SelectedIndices.Count);
@@ -62,7 +53,7 @@ public class EditTests
     [Fact]
     public void F2RenamesThePlayingFileOnDiskAndEverywhereAndItKeepsItsPlace()
     {
-        using (Player p = playerWith("old_name", "other"))
+        using (Player p = Player.WithSongs(20, "old_name", "other"))
         {
             string old = (string)p.List.Items[0];
             string renamed = Path.Combine(p.Dir, "old name.wav");
@@ -93,7 +84,7 @@ public class EditTests
     [Fact]
     public void EscapeLeavesTheNameAsItIs()
     {
-        using (Player p = playerWith("keep"))
+        using (Player p = Player.WithSongs(20, "keep"))
         {
             string song = (string)p.List.Items[0];
             p.Key(Keys.F2);

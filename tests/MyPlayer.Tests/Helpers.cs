@@ -26,6 +26,16 @@ public class Player : IDisposable
         Start(args);
     }
 
+    /// <summary>A player whose list holds a WAV file of the given length for each name, the first selected.</summary>
+    public static Player WithSongs(int seconds, params string[] names)
+    {
+        Player p = new Player();
+        foreach (string name in names)
+            p.Form.ProcessParameters(null, new string[] { p.Wav(name + ".wav", seconds) });
+        p.Select(0);
+        return p;
+    }
+
     public string StateDir { get { return Path.Combine(Dir, "state"); } }
 
     /// <summary>Creates a MainForm on this folder and shows it, as Program.Main does.</summary>

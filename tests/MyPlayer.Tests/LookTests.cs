@@ -6,17 +6,10 @@ using Xunit;
 
 public class LookTests
 {
-    private static Player playerWithSong()
-    {
-        Player p = new Player();
-        p.Form.ProcessParameters(null, new string[] { p.Wav("a.wav", 1) });
-        return p;
-    }
-
     [Fact]
     public void CtrlPlusMinusAndZeroChangeTheListFont()
     {
-        using (Player p = playerWithSong())
+        using (Player p = Player.WithSongs(1, "a"))
         {
             p.Key(Keys.Control | Keys.Add);
             p.Key(Keys.Control | Keys.Oemplus);
@@ -48,7 +41,7 @@ public class LookTests
     [Fact]
     public void F11HidesAndShowsTheControlsBar()
     {
-        using (Player p = playerWithSong())
+        using (Player p = Player.WithSongs(1, "a"))
         {
             MyPanel bar = p.Get<MyPanel>("pControls");
             p.Key(Keys.F11);

@@ -5,19 +5,10 @@ using Xunit;
 
 public class PlayingTests
 {
-    private static Player playerWith(int songs, int seconds)
-    {
-        Player p = new Player();
-        for (int i = 1; i <= songs; i++)
-            p.Form.ProcessParameters(null, new string[] { p.Wav("song" + i + ".wav", seconds) });
-        p.Select(0);
-        return p;
-    }
-
     [Fact]
     public void EnterPlaysTheSelectionAndTheTitleShowsIt()
     {
-        using (Player p = playerWith(2, 20))
+        using (Player p = Player.WithSongs(20, "song1", "song2"))
         {
             p.Key(Keys.Return);
             Assert.Equal(p.List.Items[0], p.Current);
@@ -35,7 +26,7 @@ public class PlayingTests
     [Fact]
     public void RightAndLeftSeekAndPlusMinusChangeTheVolume()
     {
-        using (Player p = playerWith(1, 30))
+        using (Player p = Player.WithSongs(30, "song1"))
         {
             p.Key(Keys.Return);
             p.Key(Keys.Right);
@@ -69,7 +60,7 @@ public class PlayingTests
     [Fact]
     public void SongThatEndsStartsTheNextAndTheLastWraps()
     {
-        using (Player p = playerWith(2, 1))
+        using (Player p = Player.WithSongs(1, "song1", "song2"))
         {
             p.Select(1);
             p.Key(Keys.Return);
@@ -80,7 +71,7 @@ public class PlayingTests
     [Fact]
     public void NextFollowsQueueThenHistoryThenListAndPreviousWalksHistory()
     {
-        using (Player p = playerWith(4, 20))
+        using (Player p = Player.WithSongs(20, "song1", "song2", "song3", "song4"))
         {
             string[] s = p.Items(p.List);
             p.Select(2);
@@ -106,7 +97,7 @@ public class PlayingTests
     [Fact]
     public void ToggleEndStopsAfterTheMarkedSong()
     {
-        using (Player p = playerWith(2, 1))
+        using (Player p = Player.WithSongs(1, "song1", "song2"))
         {
             p.Key(Keys.Control | Keys.End);
             p.Key(Keys.Return);
@@ -118,7 +109,7 @@ public class PlayingTests
     [Fact]
     public void NowPlayingFileGetsTheSongNameAndStopEmptiesIt()
     {
-        using (Player p = playerWith(1, 20))
+        using (Player p = Player.WithSongs(20, "song1"))
         {
             string now = Path.Combine(p.Dir, "now.txt");
             p.Form.settings.CurrentSongFile = now;

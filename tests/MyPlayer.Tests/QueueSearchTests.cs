@@ -3,19 +3,10 @@ using Xunit;
 
 public class QueueSearchTests
 {
-    private static Player playerWith(params string[] names)
-    {
-        Player p = new Player();
-        foreach (string name in names)
-            p.Form.ProcessParameters(null, new string[] { p.Wav(name + ".wav", 20) });
-        p.Select(0);
-        return p;
-    }
-
     [Fact]
     public void QueueTogglesReordersAndShowsInTitleAndEmptySearch()
     {
-        using (Player p = playerWith("a", "b", "c"))
+        using (Player p = Player.WithSongs(20, "a", "b", "c"))
         {
             string[] s = p.Items(p.List);
             p.Select(1);
@@ -38,7 +29,7 @@ public class QueueSearchTests
     [Fact]
     public void SearchNeedsAllWordsIgnoringCaseAndEnterPlaysTheHit()
     {
-        using (Player p = playerWith("Blue_Moon", "Blue_Sky", "Red_Moon"))
+        using (Player p = Player.WithSongs(20, "Blue_Moon", "Blue_Sky", "Red_Moon"))
         {
             string[] s = p.Items(p.List);
             p.Key(Keys.J);

@@ -26,9 +26,8 @@ public class StartTests
     [Fact]
     public void OptionsSurviveCloseAndNewWindow()
     {
-        using (Player p = new Player())
+        using (Player p = Player.WithSongs(1, "a"))
         {
-            p.Form.ProcessParameters(null, new string[] { p.Wav("a.wav", 1) });
             p.Click("showNumbersInPlaylistToolStripMenuItem");
             p.Click("minimizeToTrayToolStripMenuItem");
             p.Key(Keys.S);

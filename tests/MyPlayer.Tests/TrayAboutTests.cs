@@ -21,12 +21,9 @@ public class TrayAboutTests
     [Fact]
     public void TrayMenuPlaysSkipsStopsAndQuits()
     {
-        using (Player p = new Player())
+        using (Player p = Player.WithSongs(20, "a", "b"))
         {
-            string a = p.Wav("a.wav", 20), b = p.Wav("b.wav", 20);
-            p.Form.ProcessParameters(null, new string[] { a });
-            p.Form.ProcessParameters(null, new string[] { b });
-            p.Select(0);
+            string a = (string)p.List.Items[0], b = (string)p.List.Items[1];
             p.Click("playToolStripMenuItem");
             Assert.Equal(a, p.Current);
             Assert.Equal("Pause", p.Get<ToolStripMenuItem>("playToolStripMenuItem").Text);
