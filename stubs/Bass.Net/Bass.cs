@@ -38,7 +38,6 @@ namespace Un4seen.Bass
             public long Position;         // bytes, as of PlayingSince when playing
             public DateTime PlayingSince;
             public bool Playing;
-            public float Volume = 1;
             public string[] TagsICY;
             public HttpWebResponse Response;
 
@@ -63,11 +62,8 @@ namespace Un4seen.Bass
 
         private static int add(Channel c)
         {
-            lock (channels)
-            {
-                channels[nextHandle] = c;
-                return nextHandle++;
-            }
+            channels[nextHandle] = c;
+            return nextHandle++;
         }
 
         public static bool BASS_Init(int device, int freq, BASSInit flags, IntPtr win)
@@ -131,8 +127,7 @@ namespace Un4seen.Bass
                 return false;
             if (c.Response != null)
                 c.Response.Close();
-            lock (channels)
-                channels.Remove(handle);
+            channels.Remove(handle);
             return true;
         }
 
@@ -194,13 +189,12 @@ namespace Un4seen.Bass
             return c == null || pos < 0 ? -1 : (long)(pos * c.ByteRate);
         }
 
+        /// <summary>
+        /// The device makes no sound, so a volume in 0..1 is only taken, not kept.
+        /// </summary>
         public static bool BASS_ChannelSetAttribute(int handle, BASSAttribute attrib, float value)
         {
-            Channel c = get(handle);
-            if (c == null || value < 0 || value > 1)
-                return false;
-            c.Volume = value;
-            return true;
+            return get(handle) != null && value >= 0 && value <= 1;
         }
 
         public static string[] BASS_ChannelGetTagsICY(int handle)
