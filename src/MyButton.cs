@@ -105,10 +105,7 @@ namespace MyPlayer
         {
             base.OnPaint(e);
             Brush fontBrush = new SolidBrush(this.ForeColor);
-            for (int i = 0; i < text.Length; i++)
-            {
-                e.Graphics.DrawString(text[i].ToString(), this.Font, fontBrush, 0, 0);
-            }
+            e.Graphics.DrawString(text, this.Font, fontBrush, 0, 0);
             fontBrush.Dispose();
         }
 
