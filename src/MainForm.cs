@@ -1117,11 +1117,12 @@ namespace MyPlayer
                 {
                     LoadPlaylist(filenames[0], false);
                 }
-                else {
+                else if (filenames != null) {
                     foreach (string filename in filenames)
                     {
+                        int count = lbPlaylist.Items.Count;
                         AddPath(filename, index);
-                        if (index != -1)
+                        if (index != -1 && lbPlaylist.Items.Count > count)
                             index++;
                     }
                 }
@@ -1260,7 +1261,12 @@ namespace MyPlayer
                 foreach (string line in lines)
                 {
                     if (line != "")
-                        AddFile(line, lastSelected != -1 ? ++lastSelected : -1);
+                    {
+                        int count = lbPlaylist.Items.Count;
+                        AddFile(line, lastSelected != -1 ? lastSelected + 1 : -1);
+                        if (lastSelected != -1 && lbPlaylist.Items.Count > count)
+                            lastSelected++;
+                    }
                 }
                 lbPlaylist.EndUpdate();
             }
@@ -1495,7 +1501,7 @@ namespace MyPlayer
                                 lbPlaylist.SelectedIndex = selectedIndices[x] + 1;
                             e.Handled = true;
                         }
-                        else if (e.Control && lbPlaylist.SelectedIndex > 0)
+                        else if (e.Control && lbPlaylist.SelectedIndex != -1)
                         {
                             MoveSongDownInQueue(lbPlaylist.SelectedItem.ToString());
                             lbPlaylist.Refresh();
@@ -1828,7 +1834,10 @@ namespace MyPlayer
                         AddFile(getPathFromPlaylist(plPath, line), -1);
                 }
             }
-            catch (Exception) { }
+            catch (Exception ex)
+            {
+                MessageBox.Show(this, "The playlist " + filename + " could not be loaded.\r\n" + ex.Message, "MyPlayer error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
             finally {
                 if(settings.ClearItemsOnPlaylistLoad || switching)
                     lbPlaylist.SelectedIndex = -1;
@@ -1917,18 +1926,18 @@ namespace MyPlayer
                     item = lbSearch.Items[lbSearch.SelectedIndex].ToString();
                 else
                     item = lbPlaylist.Items[lbPlaylist.SelectedIndex].ToString();
+                long seek = 0;
                 try
                 {
-                    long seek = 0;
-                    if (CurrentSong == item)
-                    {
-                        seek = ((BASSPlayer)player).SeekBytes;
-                        player.Close();
-                    }
                     FileInfo fi = new FileInfo(item);
                     string newName = fi.Directory + Path.DirectorySeparatorChar.ToString() + tbRename.Text + fi.Extension;
                     if (newName != item)
                     {
+                        if (CurrentSong == item)
+                        {
+                            seek = ((BASSPlayer)player).SeekBytes;
+                            player.Close();
+                        }
                         fi.MoveTo(newName);
                         for (int x = 0; x < History.Count; x++)
                         {
@@ -1965,6 +1974,14 @@ namespace MyPlayer
                 }
                 catch (Exception)
                 {
+                    // the move failed, so the closed song plays on under its old name
+                    if (CurrentSong == item)
+                    {
+                        player.Open(CurrentSong);
+                        SetVolume(0);
+                        player.Play();
+                        ((BASSPlayer)player).SeekBytes = seek;
+                    }
                 }
                 tbRename.Visible = false;
                 if (lbSearch.Visible)
@@ -2154,6 +2171,8 @@ namespace MyPlayer
                 return;
             if (File.Exists(GetArtFile(CurrentSong)))
             {
+                if (pbArt.Image != null)
+                    pbArt.Image.Dispose();
                 pbArt.Image = Image.FromFile(GetArtFile(CurrentSong));
                 if(!pSearch.Visible)
                     pArt.Visible = true;
@@ -2175,7 +2194,7 @@ namespace MyPlayer
                             pbArt.BackColor = controlsBgColor;
                             fitArtBox();
                         }
-                        wcQuery.DownloadStringAsync(new Uri(ART_SEARCH_URL + GetClearSongName(CurrentSong)));
+                        wcQuery.DownloadStringAsync(new Uri(ART_SEARCH_URL + HttpUtility.UrlEncode(GetClearSongName(CurrentSong))));
                     }
                 }
             }
@@ -2442,6 +2461,7 @@ namespace MyPlayer
             {
                 associateWith(tsmi.Text, tsmi.Tag.ToString(), tsmi.Checked);
                 SHChangeNotify(0x08000000, 0, IntPtr.Zero, IntPtr.Zero);
+                tsmi.Checked = isAssociatedWith(tsmi.Text);
             }
         }
 

@@ -51,6 +51,10 @@ public class AddingTests
             System.Drawing.Point at = p.List.PointToScreen(new System.Drawing.Point(5, p.List.GetItemRectangle(0).Y + 2));
             p.Call("lbPlaylist_DragDrop", p.List, new DragEventArgs(data, 0, at.X, at.Y, DragDropEffects.All, DragDropEffects.Copy));
             Assert.Equal(new string[] { dropped[0], dropped[1], first }, p.Items(p.List));
+            string later = p.Wav("z.wav", 1);
+            data = new DataObject(DataFormats.FileDrop, new string[] { p.Wav("notes.txt", 1), later });
+            p.Call("lbPlaylist_DragDrop", p.List, new DragEventArgs(data, 0, at.X, at.Y, DragDropEffects.All, DragDropEffects.Copy));
+            Assert.Equal(later, p.List.Items[0]);
         }
     }
 
@@ -59,13 +63,17 @@ public class AddingTests
     {
         using (Player p = new Player())
         {
-            string[] songs = { p.Wav("1.wav", 1), p.Wav("2.wav", 1), p.Wav("3.wav", 1) };
+            string[] songs = { p.Wav("1.wav", 1), p.Wav("2.wav", 1), p.Wav("3.wav", 1), p.Wav("4.wav", 1) };
             p.Form.ProcessParameters(null, new string[] { songs[0] });
             p.Form.ProcessParameters(null, new string[] { songs[1] });
             p.Select(0);
             Clipboard.SetText(songs[2] + "\r\nhttp://radio.example/x\r\n" + Path.Combine(p.Dir, "readme.txt"));
             p.Key(Keys.Control | Keys.V);
             Assert.Equal(new string[] { songs[0], songs[2], "http://radio.example/x", songs[1] }, p.Items(p.List));
+            p.Select(3);
+            Clipboard.SetText(Path.Combine(p.Dir, "readme.txt") + "\r\n" + songs[3]);
+            p.Key(Keys.Control | Keys.V);
+            Assert.Equal(songs[3], p.List.Items[4]);
         }
     }
 }

@@ -61,9 +61,12 @@ public class EditTests
             p.Key(Keys.Return);
             MyPlayer.BASSPlayer player = p.Get<MyPlayer.BASSPlayer>("player");
             player.Seek = 7;
+            TextBox tb = p.Get<TextBox>("tbRename");
+            p.Key(Keys.F2);
+            p.Call("tbRename_KeyPress", tb, new KeyPressEventArgs('\r'));
+            Assert.Equal(7, player.Seek);
 
             p.Key(Keys.F2);
-            TextBox tb = p.Get<TextBox>("tbRename");
             Assert.True(tb.Visible);
             Assert.Equal("old_name", tb.Text);
             p.Call("tbRename_KeyDown", tb, new KeyEventArgs(Keys.Control | Keys.Space));

@@ -78,7 +78,7 @@ public class WebTests
             new Bitmap(40, 20).Save(jpg, ImageFormat.Jpeg);
             using (WebServer server = new WebServer(delegate(string url)
             {
-                if (url.Contains("q=filetype:jpg+Tone%20One"))
+                if (url.Contains("q=filetype:jpg+Tone+One"))
                     return WebServer.Http("200 OK", "", System.Text.Encoding.ASCII.GetBytes("<a href=\"/imgres?imgurl=http://img.example/tone.jpg&w=1\">"));
                 if (url == "http://img.example/tone.jpg")
                     return WebServer.Http("200 OK", "", jpg.ToArray());
