@@ -27,8 +27,16 @@ namespace MyPlayer
         {
             FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read);
             // A file shorter than 128 bytes makes this seek throw, because it would land before
-            // the start of the stream.
-            fs.Seek(-128, SeekOrigin.End);
+            // the start of the stream; the file is closed before the error is passed on.
+            try
+            {
+                fs.Seek(-128, SeekOrigin.End);
+            }
+            catch (Exception)
+            {
+                fs.Close();
+                throw;
+            }
             byte[] tag = new Byte[30];
             int length;
             length = fs.Read(tag, 0, 3);

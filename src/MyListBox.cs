@@ -22,7 +22,9 @@ namespace MyPlayer
                 {                    
                     Rectangle rect = new Rectangle(this.ClientRectangle.X, itemY, this.ClientRectangle.Width, this.ClientRectangle.Height - itemY);
                     Graphics g = this.CreateGraphics();
-                    g.FillRectangle(new Pen(this.BackColor).Brush, rect);
+                    Brush backBrush = new SolidBrush(this.BackColor);
+                    g.FillRectangle(backBrush, rect);
+                    backBrush.Dispose();
                     g.Dispose();
                 }
             }

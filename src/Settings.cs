@@ -44,10 +44,8 @@ namespace MyPlayer
             try
             {
                 XmlSerializer s = new XmlSerializer(typeof(Settings));
-                TextReader r = new StreamReader(file);
-                Settings v = (Settings)s.Deserialize(r);
-                r.Close();
-                return v;
+                using (TextReader r = new StreamReader(file))
+                    return (Settings)s.Deserialize(r);
             }
             catch (Exception)
             {

@@ -101,9 +101,8 @@ namespace MyPlayer
             try
             {
                 XmlSerializer s = new XmlSerializer(typeof(Theme));
-                TextReader w = new StreamReader(template);
-                v = (Theme)s.Deserialize(w);
-                w.Close();
+                using (TextReader w = new StreamReader(template))
+                    v = (Theme)s.Deserialize(w);
                 return v;
             }
             catch (Exception)
