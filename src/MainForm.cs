@@ -2279,7 +2279,7 @@ namespace MyPlayer
             }
         }
 
-        private void togglePlaybackEndToolStripMenuItem_Click(object sender, EventArgs e)
+        private void enqueueToolStripMenuItem_Click(object sender, EventArgs e)
         {
             enqueueSongs();
         }
@@ -2331,12 +2331,12 @@ namespace MyPlayer
             ShowStatus();
         }
 
-        private void aboutSettingsToolStripMenuItem_Click(object sender, EventArgs e)
+        private void aboutToolStripMenuItem_Click(object sender, EventArgs e)
         {
             new AboutBox().ShowDialog();
         }
 
-        private void icreaseFontSizeToolStripMenuItem_Click(object sender, EventArgs e)
+        private void increaseFontSizeToolStripMenuItem_Click(object sender, EventArgs e)
         {
             Zoom(1);
         }
@@ -2539,8 +2539,8 @@ namespace MyPlayer
             this.tmPlay = new Timer(this.components);
             this.dlgSavePlaylist = new SaveFileDialog();
             this.cmMenu = new ContextMenuStrip(this.components);
-            this.togglePlaybackEndToolStripMenuItem = new ToolStripMenuItem();
-            this.toggleToolStripMenuItem = new ToolStripMenuItem();
+            this.enqueueToolStripMenuItem = new ToolStripMenuItem();
+            this.toggleEndToolStripMenuItem = new ToolStripMenuItem();
             this.searchLyricsToolStripMenuItem = new ToolStripMenuItem();
             this.renameFileToolStripMenuItem = new ToolStripMenuItem();
             this.showFileInExplorerToolStripMenuItem = new ToolStripMenuItem();
@@ -2565,7 +2565,7 @@ namespace MyPlayer
             this.toolStripMenuItem10 = new ToolStripMenuItem();
             this.toolStripSeparator3 = new ToolStripSeparator();
             this.fontToolStripMenuItem = new ToolStripMenuItem();
-            this.icreaseFontSizeToolStripMenuItem = new ToolStripMenuItem();
+            this.increaseFontSizeToolStripMenuItem = new ToolStripMenuItem();
             this.decreaseFontSizeToolStripMenuItem = new ToolStripMenuItem();
             this.resetFontSizeToolStripMenuItem = new ToolStripMenuItem();
             this.themesToolStripMenuItem = new ToolStripMenuItem();
@@ -2590,7 +2590,7 @@ namespace MyPlayer
             this.clearItemsOnPlaylistLoadToolStripMenuItem = new ToolStripMenuItem();
             this.checkForUpdatesToolStripMenuItem = new ToolStripMenuItem();
             this.toolStripSeparator4 = new ToolStripSeparator();
-            this.aboutSettingsToolStripMenuItem = new ToolStripMenuItem();
+            this.aboutToolStripMenuItem = new ToolStripMenuItem();
             this.tiIcon = new NotifyIcon(this.components);
             this.cmTrayMenu = new ContextMenuStrip(this.components);
             this.playToolStripMenuItem = new ToolStripMenuItem();
@@ -2722,8 +2722,8 @@ namespace MyPlayer
             // cmMenu
             // 
             this.cmMenu.Items.AddRange(new ToolStripItem[] {
-                this.togglePlaybackEndToolStripMenuItem,
-                this.toggleToolStripMenuItem,
+                this.enqueueToolStripMenuItem,
+                this.toggleEndToolStripMenuItem,
                 this.searchLyricsToolStripMenuItem,
                 this.renameFileToolStripMenuItem,
                 this.showFileInExplorerToolStripMenuItem,
@@ -2742,29 +2742,29 @@ namespace MyPlayer
                 this.themesToolStripMenuItem,
                 this.settingsToolStripMenuItem,
                 this.toolStripSeparator4,
-                this.aboutSettingsToolStripMenuItem});
+                this.aboutToolStripMenuItem});
             this.cmMenu.Name = "contextMenuStrip1";
             this.cmMenu.RenderMode = ToolStripRenderMode.System;
             this.cmMenu.Size = new Size(257, 424);
             this.cmMenu.Closed += new ToolStripDropDownClosedEventHandler(this.cmMenu_Closed);
             // 
-            // togglePlaybackEndToolStripMenuItem
+            // enqueueToolStripMenuItem
             // 
-            this.togglePlaybackEndToolStripMenuItem.Image = MyPlayer.Properties.Resources.queue;
-            this.togglePlaybackEndToolStripMenuItem.Name = "togglePlaybackEndToolStripMenuItem";
-            this.togglePlaybackEndToolStripMenuItem.ShortcutKeyDisplayString = "Q, Ctrl+Enter";
-            this.togglePlaybackEndToolStripMenuItem.Size = new Size(256, 22);
-            this.togglePlaybackEndToolStripMenuItem.Text = "Enqueue/Dequeue";
-            this.togglePlaybackEndToolStripMenuItem.Click += new EventHandler(this.togglePlaybackEndToolStripMenuItem_Click);
+            this.enqueueToolStripMenuItem.Image = MyPlayer.Properties.Resources.queue;
+            this.enqueueToolStripMenuItem.Name = "enqueueToolStripMenuItem";
+            this.enqueueToolStripMenuItem.ShortcutKeyDisplayString = "Q, Ctrl+Enter";
+            this.enqueueToolStripMenuItem.Size = new Size(256, 22);
+            this.enqueueToolStripMenuItem.Text = "Enqueue/Dequeue";
+            this.enqueueToolStripMenuItem.Click += new EventHandler(this.enqueueToolStripMenuItem_Click);
             // 
-            // toggleToolStripMenuItem
+            // toggleEndToolStripMenuItem
             // 
-            this.toggleToolStripMenuItem.Image = MyPlayer.Properties.Resources.end;
-            this.toggleToolStripMenuItem.Name = "toggleToolStripMenuItem";
-            this.toggleToolStripMenuItem.ShortcutKeyDisplayString = "Ctrl+End";
-            this.toggleToolStripMenuItem.Size = new Size(256, 22);
-            this.toggleToolStripMenuItem.Text = "Toggle end";
-            this.toggleToolStripMenuItem.Click += new EventHandler(this.toggleEndToolStripMenuItem_Click);
+            this.toggleEndToolStripMenuItem.Image = MyPlayer.Properties.Resources.end;
+            this.toggleEndToolStripMenuItem.Name = "toggleEndToolStripMenuItem";
+            this.toggleEndToolStripMenuItem.ShortcutKeyDisplayString = "Ctrl+End";
+            this.toggleEndToolStripMenuItem.Size = new Size(256, 22);
+            this.toggleEndToolStripMenuItem.Text = "Toggle end";
+            this.toggleEndToolStripMenuItem.Click += new EventHandler(this.toggleEndToolStripMenuItem_Click);
             // 
             // searchLyricsToolStripMenuItem
             // 
@@ -2954,7 +2954,7 @@ namespace MyPlayer
             // fontToolStripMenuItem
             // 
             this.fontToolStripMenuItem.DropDownItems.AddRange(new ToolStripItem[] {
-                this.icreaseFontSizeToolStripMenuItem,
+                this.increaseFontSizeToolStripMenuItem,
                 this.decreaseFontSizeToolStripMenuItem,
                 this.resetFontSizeToolStripMenuItem});
             this.fontToolStripMenuItem.Image = MyPlayer.Properties.Resources.font;
@@ -2962,14 +2962,14 @@ namespace MyPlayer
             this.fontToolStripMenuItem.Size = new Size(256, 22);
             this.fontToolStripMenuItem.Text = "Font size";
             // 
-            // icreaseFontSizeToolStripMenuItem
+            // increaseFontSizeToolStripMenuItem
             // 
-            this.icreaseFontSizeToolStripMenuItem.Image = MyPlayer.Properties.Resources.zoom_in;
-            this.icreaseFontSizeToolStripMenuItem.Name = "icreaseFontSizeToolStripMenuItem";
-            this.icreaseFontSizeToolStripMenuItem.ShortcutKeyDisplayString = "Ctrl++";
-            this.icreaseFontSizeToolStripMenuItem.Size = new Size(207, 22);
-            this.icreaseFontSizeToolStripMenuItem.Text = "Increase font size";
-            this.icreaseFontSizeToolStripMenuItem.Click += new EventHandler(this.icreaseFontSizeToolStripMenuItem_Click);
+            this.increaseFontSizeToolStripMenuItem.Image = MyPlayer.Properties.Resources.zoom_in;
+            this.increaseFontSizeToolStripMenuItem.Name = "increaseFontSizeToolStripMenuItem";
+            this.increaseFontSizeToolStripMenuItem.ShortcutKeyDisplayString = "Ctrl++";
+            this.increaseFontSizeToolStripMenuItem.Size = new Size(207, 22);
+            this.increaseFontSizeToolStripMenuItem.Text = "Increase font size";
+            this.increaseFontSizeToolStripMenuItem.Click += new EventHandler(this.increaseFontSizeToolStripMenuItem_Click);
             // 
             // decreaseFontSizeToolStripMenuItem
             // 
@@ -3168,14 +3168,14 @@ namespace MyPlayer
             this.toolStripSeparator4.Name = "toolStripSeparator4";
             this.toolStripSeparator4.Size = new Size(253, 6);
             // 
-            // aboutSettingsToolStripMenuItem
+            // aboutToolStripMenuItem
             // 
-            this.aboutSettingsToolStripMenuItem.Image = MyPlayer.Properties.Resources.about;
-            this.aboutSettingsToolStripMenuItem.Name = "aboutSettingsToolStripMenuItem";
-            this.aboutSettingsToolStripMenuItem.ShortcutKeyDisplayString = "F1";
-            this.aboutSettingsToolStripMenuItem.Size = new Size(256, 22);
-            this.aboutSettingsToolStripMenuItem.Text = "About";
-            this.aboutSettingsToolStripMenuItem.Click += new EventHandler(this.aboutSettingsToolStripMenuItem_Click);
+            this.aboutToolStripMenuItem.Image = MyPlayer.Properties.Resources.about;
+            this.aboutToolStripMenuItem.Name = "aboutToolStripMenuItem";
+            this.aboutToolStripMenuItem.ShortcutKeyDisplayString = "F1";
+            this.aboutToolStripMenuItem.Size = new Size(256, 22);
+            this.aboutToolStripMenuItem.Text = "About";
+            this.aboutToolStripMenuItem.Click += new EventHandler(this.aboutToolStripMenuItem_Click);
             // 
             // tiIcon
             // 
@@ -3496,8 +3496,8 @@ namespace MyPlayer
         private MyControlButton bcStop;
         private MyControlButton bcNext;
         private ContextMenuStrip cmMenu;
-        private ToolStripMenuItem togglePlaybackEndToolStripMenuItem;
-        private ToolStripMenuItem toggleToolStripMenuItem;
+        private ToolStripMenuItem enqueueToolStripMenuItem;
+        private ToolStripMenuItem toggleEndToolStripMenuItem;
         private ToolStripMenuItem showFileInExplorerToolStripMenuItem;
         private ToolStripMenuItem filePropertiesToolStripMenuItem;
         private ToolStripMenuItem renameFileToolStripMenuItem;
@@ -3517,14 +3517,14 @@ namespace MyPlayer
         private ToolStripMenuItem toolStripMenuItem9;
         private ToolStripMenuItem toolStripMenuItem10;
         private ToolStripSeparator toolStripSeparator3;
-        private ToolStripMenuItem aboutSettingsToolStripMenuItem;
+        private ToolStripMenuItem aboutToolStripMenuItem;
         private ToolStripMenuItem searchLyricsToolStripMenuItem;
         private ToolStripMenuItem saveToolStripMenuItem;
         private ToolStripSeparator toolStripSeparator4;
         private ToolStripMenuItem jumpToCurrentToolStripMenuItem;
         private ToolStripMenuItem settingsToolStripMenuItem;
         private ToolStripMenuItem fontToolStripMenuItem;
-        private ToolStripMenuItem icreaseFontSizeToolStripMenuItem;
+        private ToolStripMenuItem increaseFontSizeToolStripMenuItem;
         private ToolStripMenuItem decreaseFontSizeToolStripMenuItem;
         private ToolStripMenuItem resetFontSizeToolStripMenuItem;
         private ToolStripMenuItem themesToolStripMenuItem;

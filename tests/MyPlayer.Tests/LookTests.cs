@@ -18,7 +18,7 @@ public class LookTests
             Assert.Equal(11, p.List.Font.Size);
             p.Key(Keys.Control | Keys.D0);
             Assert.Equal(10, p.List.Font.Size);
-            p.Click("icreaseFontSizeToolStripMenuItem");
+            p.Click("increaseFontSizeToolStripMenuItem");
             Assert.Equal(11, p.List.Font.Size);
         }
     }
