@@ -32,9 +32,9 @@ namespace MyPlayer
         private const string VERSION_URL = @"http://player.example/version.txt";
         private const string UPDATE_URL = @"http://player.example/update.gz";
 
-        private int LIST_WIDTH = 1;
+        private int listWidth = 1;
         private const int MAX_SEARCH_RESULTS = 100;
-        private int SEARCH_BOX_PADDING = 3;
+        private const int SEARCH_BOX_PADDING = 3;
 
         public Settings settings;
         private int selectedIndexBeforeJump;
@@ -431,15 +431,15 @@ namespace MyPlayer
                 pArt.Top = pControls.Height;
             else pArt.Top = 0;
             if (pbArt.Image != null)
-                pArt.Height = (int)(((float)pbArt.Image.Height / (float)pbArt.Image.Width) * pbArt.Width + pArt.Padding.Top + pArt.Padding.Bottom);
+                pArt.Height = (int)((float)pbArt.Image.Height / pbArt.Image.Width * pbArt.Width + pArt.Padding.Top + pArt.Padding.Bottom);
             else pArt.Height = 0;
         }
 
         private void SetVolume(int change)
         {
             Volume += change;
-            if (Volume > MAX_SEARCH_RESULTS)
-                Volume = MAX_SEARCH_RESULTS;
+            if (Volume > 100)
+                Volume = 100;
             else if (Volume < 0)
                 Volume = 0;
             player.Volume = Volume;
@@ -714,8 +714,6 @@ namespace MyPlayer
             else
             {
                 this.Text = String.Format("MyPlayer - #{0}{1} +{2}%, {3}", settings.CurrentPlaylist, playlistStr, Volume, lbPlaylist.Items.Count);
-                if (lbPlaylist.SelectedIndex != -1)
-                    trbTrack.MaxValue = trbTrack.Value = 0;
                 trbTrack.MaxValue = trbTrack.Value = 0;
             }
             Application.DoEvents();
@@ -878,7 +876,7 @@ namespace MyPlayer
 
             Rectangle rowRect = new Rectangle(0, 0, buf.Width, buf.Height);
             drawer.FillRectangle(rowColor, rowRect);
-            LIST_WIDTH = rect.Width;
+            listWidth = rect.Width;
 
             // draw seek progress
             int seek = 0;
@@ -886,7 +884,7 @@ namespace MyPlayer
             {
                 if (isCurrent)
                 {
-                    seek = (int)((float)buf.Width * ((float)player.Seek / (float)player.Length));
+                    seek = (int)(buf.Width * ((float)player.Seek / player.Length));
                     drawer.FillRectangle(rowPlayingProgressColor, 0, 0, seek, buf.Height);
                 }
             }
@@ -945,7 +943,7 @@ namespace MyPlayer
                 if (isCurrent)
                     timesInSong = GetTime(player.Seek) + (player.Length > 0 ? " / " + GetTime(player.Length) : "");
             }            
-            int timesWidth = (settings.ShowTimesInPlaylist && isCurrent != false) ? (int)drawer.MeasureString(timesInSong, playlistFont).Width + 10 : 0;
+            int timesWidth = (settings.ShowTimesInPlaylist && isCurrent) ? (int)drawer.MeasureString(timesInSong, playlistFont).Width + 10 : 0;
 
             RectangleF nameRect = rowRect;
             nameRect.X += size.Width + webSize.Width;
@@ -1370,7 +1368,7 @@ namespace MyPlayer
                         }
                         e.Handled = true; e.SuppressKeyPress = true;
                         return;
-                    // station presets
+                    // playlists 1 to 9
                     case Keys.D1:
                     case Keys.D2:
                     case Keys.D3:
@@ -1380,8 +1378,7 @@ namespace MyPlayer
                     case Keys.D7:
                     case Keys.D8:
                     case Keys.D9:
-                        string newStation = (e.KeyCode).ToString().Substring(1);
-                        switchToPlaylist(newStation);
+                        switchToPlaylist(e.KeyCode.ToString().Substring(1));
                         break;
                 }
             }
@@ -1605,7 +1602,7 @@ namespace MyPlayer
                                 }
                             lbSearch.Refresh();
                         }
-                        if (!e.Control || tbSearch.Text.Trim() == "" || !e.Control)
+                        if (!e.Control || tbSearch.Text.Trim() == "")
                         {
                             if (index < lbSearch.Items.Count - 1)
                             {
@@ -1628,7 +1625,7 @@ namespace MyPlayer
                                 }
                             lbSearch.Refresh();
                         }
-                        if (!e.Control || tbSearch.Text.Trim() == "" || !e.Control)
+                        if (!e.Control || tbSearch.Text.Trim() == "")
                         {
                             if (index > 0)
                             {
@@ -2012,8 +2009,7 @@ namespace MyPlayer
                 int index = lb.IndexFromPoint(e.X, e.Y);
                 if (index != -1 && CurrentSong == lb.Items[index].ToString())
                 {
-                    long newTime = (long)(((float)e.X / (float)LIST_WIDTH) * (float)player.Length);
-                    player.Seek = newTime;
+                    player.Seek = (long)((float)e.X / listWidth * player.Length);
                     lb.Invalidate(lb.GetItemRectangle(index));
                 }
             }

@@ -44,7 +44,7 @@ public class PlayingTests
 
             p.List.Refresh();
             int row = p.List.GetItemRectangle(0).Y + 2;
-            p.Call("lbPlaylist_MouseDown", p.List, new MouseEventArgs(MouseButtons.Middle, 1, p.Get<int>("LIST_WIDTH") / 3, row, 0));
+            p.Call("lbPlaylist_MouseDown", p.List, new MouseEventArgs(MouseButtons.Middle, 1, p.Get<int>("listWidth") / 3, row, 0));
             Assert.InRange(player.Seek, 9, 10);
             p.Key(Keys.Add);
             p.Key(Keys.Subtract | Keys.Shift);
