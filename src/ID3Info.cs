@@ -38,8 +38,7 @@ namespace MyPlayer
                 throw;
             }
             byte[] tag = new Byte[30];
-            int length;
-            length = fs.Read(tag, 0, 3);
+            int length = fs.Read(tag, 0, 3);
             if (length != 3 || !Encoding.ASCII.GetString(tag, 0, 3).Equals("TAG"))
             {
                 fs.Close();

@@ -96,19 +96,16 @@ namespace MyPlayer
         /// </summary>
         public static Theme Load(string name)
         {
-            string template = THEMES_PATH + name + ".xml";
-            Theme v;
+            string file = THEMES_PATH + name + ".xml";
             try
             {
                 XmlSerializer s = new XmlSerializer(typeof(Theme));
-                using (TextReader w = new StreamReader(template))
-                    v = (Theme)s.Deserialize(w);
-                return v;
+                using (TextReader r = new StreamReader(file))
+                    return (Theme)s.Deserialize(r);
             }
             catch (Exception)
             {
-                v = new Theme();
-                return v;
+                return new Theme();
             }
         }
 
